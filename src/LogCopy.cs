@@ -31,6 +31,11 @@ public class LogCopy : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The player is destroyed at game over.
+        if (Player == null)
+        {
+            return;
+        }
         // Checks run each frame in order, so at y 34 the first wood group is shown and then hidden
         // again in the same frame.
         if (Player.transform.position.y >= 6)

@@ -146,9 +146,12 @@ public class PlayerController : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        // Fires for any collider, not only wood, and clears the parent.
-        isOnWood = false;
-        gameObject.transform.parent = null;
+        // Only leaving the log that carries the player clears the parent.
+        if (other.transform == gameObject.transform.parent)
+        {
+            isOnWood = false;
+            gameObject.transform.parent = null;
+        }
     }
 
     private void GameOver()

@@ -103,6 +103,12 @@ public class GameTests
         Transform later = Scenes.Wood("later", -3, 6, typeof(LogController)).transform;
         Engine.Frame();
         Assert.Equal(-3 + 0.031f, later.position.x, 4);
+        // A log that slides in under the player carries it on when the first log leaves.
+        Transform next = Scenes.Wood("next", player.transform.position.x, -2).transform;
+        Engine.Frame();
+        log.position = new Vector3(-3, -2, 0);
+        Engine.Frame();
+        Assert.Same(next, player.transform.parent);
     }
 
     [Fact]
