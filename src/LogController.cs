@@ -19,7 +19,6 @@ public class LogController : MonoBehaviour
 
     public void LogMove()
     {
-        Transform transform = this.transform;
         Vector3 position = transform.position;
         // Moves per frame, not per second, which is why the frame rate is pinned to 60.
         position.x += movingSpeed;

@@ -18,12 +18,11 @@ public class LogControllerRight : MonoBehaviour
 
     public void LogMoveR()
     {
-        Transform transform1 = this.transform;
-        Vector3 position = transform1.position;
+        Vector3 position = transform.position;
         position.x -= movingSpeed;
-        transform1.position = position;
+        transform.position = position;
         // Leftward logs are destroyed once they pass x -4.5.
-        if (transform1.position.x <= -4.5)
+        if (transform.position.x <= -4.5)
         {
             Destroy(gameObject);
         }
