@@ -16,7 +16,7 @@ public class PlayerController : MonoBehaviour
     private float jumpCD;
     public GameObject gameOverText;
     public float speedUp;
-    private int timer;
+    private int jumpCount;
     public static bool isPlus;
     public static bool isPlus2;
     public LogGeneratorRight logGeneratorRight { get; set; }
@@ -62,13 +62,13 @@ public class PlayerController : MonoBehaviour
                 isJumping = true;
                 canJump = false;
                 // Every 8th jump raises both generators' row offsets by 16 units.
-                timer += 1;
+                jumpCount += 1;
 
-                if (timer == 8)
+                if (jumpCount == 8)
                 {
                     isPlus = true;
                     isPlus2 = true;
-                    timer = 0;
+                    jumpCount = 0;
                 }
 
             }
